@@ -22,7 +22,7 @@ namespace ngiobAddin
 
       DateTime Created = new DateTime(2000, 1, 1);
       Created = Created.AddDays(version.Build);
-      return Created.AddSeconds(version.MinorRevision * 2);
+      return Created.AddSeconds(version.Revision * 2);
     }//Function GetDateTime
     #endregion
 

@@ -11,6 +11,7 @@ using ISaGRAF.Acf.Control.Iec61131;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio;
 using ISaGRAF.Acf.VsxBase.Utility;
+using Constants = ngiobAddin.ISaGRAF.Constants;
 
 namespace ngiobAddin
 {
