@@ -96,5 +96,18 @@ namespace ngiobAddin.Tests
       Assert.False(PostCompile("Built"));
       Assert.Contains("Post-Compile Error", VsOutput.GetOutputWindowText("ngiob Addin"));
     }
+
+    [Fact]
+    public void FindConfiguration()
+    {
+      AddLibrary("First");
+      var second = AddLibrary("Second");
+      Load(new WorkbenchApplication(solution));
+      Assert.Same(second.Configurations[1], AddinAamUtil.FindConfiguration("SecondConfig2"));
+      Assert.Null(AddinAamUtil.FindConfiguration("NoSuchConfig"));
+
+      Load(new WorkbenchApplication(null));
+      Assert.Null(AddinAamUtil.FindConfiguration("SecondConfig2"));
+    }
   }//Class WorkbenchTests
 }//Namespace ngiobAddin.Tests

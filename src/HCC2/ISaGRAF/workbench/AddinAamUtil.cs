@@ -128,6 +128,12 @@ namespace ngiobAddin.ISaGRAF.workbench
       isa.IAcfConfiguration ret = null;
 
       IAcfSolution solution = GetSolution();
+      if (solution != null)
+      {
+        ret = solution.Projects.Select(p => p.CamProject).OfType<IIsa5Library>()
+          .SelectMany(l => l.Configurations.Cast<isa.IAcfConfiguration>())
+          .FirstOrDefault(c => c.Name == configurationName);
+      }
 
       return ret;
     }
