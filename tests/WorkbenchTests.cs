@@ -50,7 +50,7 @@ namespace ngiobAddin.Tests
 
     bool PostCompile(string libraryName)
     {
-      return new PostCompileTask { ProjectDir = folder + "\\" + libraryName, SelectionName = libraryName + "Config1" }.Execute();
+      return new PostCompileTask { ProjectDir = folder + "\\" + libraryName }.Execute();
     }
 
     [Fact]

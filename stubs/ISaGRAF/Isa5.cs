@@ -62,24 +62,19 @@ namespace ISaGRAF.ISaGRAF5.DeviceManagement
   {
     public void GenerateNetworkRoutingFile(IIsa5Configuration configuration, string path)
     {
-      Write(Path.Combine(path, configuration.Name + ".routing"), configuration.Resources.Select(r => r.FullName));
+      File.WriteAllLines(Path.Combine(path, configuration.Name + ".routing"), configuration.Resources.Select(r => r.FullName));
     }
 
     public void GenerateDeviceBinaryFiles(IIsa5Configuration configuration, string path, bool option)
     {
-      Write(Path.Combine(path, configuration.Name + ".bin"), configuration.Resources.Select(r => r.FullName));
+      File.WriteAllLines(Path.Combine(path, configuration.Name + ".bin"), configuration.Resources.Select(r => r.FullName));
     }
 
     public void GenerateSymbolTableFile(IIsa5Resource resource, string path)
     {
       var pouVariables = resource.GetCollectionsItems<IAcfPou>()
         .SelectMany(p => p.GetCollectionsItems<IAcfVariable>().Select(v => p.Name + "." + v.Name));
-      Write(Path.Combine(path, resource.Name + ".sym"), resource.GetCollectionsItems<IAcfVariable>().Select(v => v.Name).Concat(pouVariables));
-    }
-
-    static void Write(string file, IEnumerable<string> lines)
-    {
-      File.WriteAllLines(file, lines);
+      File.WriteAllLines(Path.Combine(path, resource.Name + ".sym"), resource.GetCollectionsItems<IAcfVariable>().Select(v => v.Name).Concat(pouVariables));
     }
   }//Class Isa5TargetData
 }//Namespace ISaGRAF.ISaGRAF5.DeviceManagement
