@@ -26,13 +26,12 @@ namespace ngiobAddin.ISaGRAF.workbench
     {
       object service = null;
       IntPtr ptr;
-      Guid gui = guid;
-      Guid iIDUnknown = gui;
+      Guid iid = guid;
 
       Microsoft.VisualStudio.OLE.Interop.IServiceProvider proxy = (Microsoft.VisualStudio.OLE.Interop.IServiceProvider)serviceProvider;
-      int error = proxy.QueryService(ref gui, ref iIDUnknown, out ptr);
+      int error = proxy.QueryService(ref guid, ref iid, out ptr);
 
-      if (error != 0)
+      if (error != VSConstants.S_OK)
       {
         Marshal.ThrowExceptionForHR(error);
       }
