@@ -32,10 +32,8 @@ namespace ngiobAddin.ISaGRAF.workbench
 
     public static IAcfSolution GetSolution()
     {
-      IAcfSolution selection = null;
       DTE2 application = BuildHelper.Instance.ApplicationObject;
-      selection = AddinAamUtil.GetSolution(application);
-      return selection;
+      return AddinAamUtil.GetSolution(application);
     }
 
     public static string GetProjectFullPath(IAcfSelection selection)
@@ -108,15 +106,15 @@ namespace ngiobAddin.ISaGRAF.workbench
       else
       {
         IEnumerable<IAcfPou> pouColl = resource.GetCollectionsItems<IAcfPou>();
-        IEnumerable<IAcfPou> filteredColl1 = pouColl.Where(p => p.Name == parent);
-        if (filteredColl1.Count() > 0)
+        IEnumerable<IAcfPou> filteredPouColl = pouColl.Where(p => p.Name == parent);
+        if (filteredPouColl.Count() > 0)
         {
-          IAcfPou pou = filteredColl1.First();
+          IAcfPou pou = filteredPouColl.First();
           IEnumerable<IAcfVariable> variableColl = pou.GetCollectionsItems<IAcfVariable>();
-          IEnumerable<IAcfVariable> filteredColl2 = variableColl.Where(v => v.Name == variable);
-          if (filteredColl2.Count() > 0)
+          IEnumerable<IAcfVariable> filteredVariableColl = variableColl.Where(v => v.Name == variable);
+          if (filteredVariableColl.Count() > 0)
           {
-            ret = filteredColl2.First();
+            ret = filteredVariableColl.First();
           }
         }
       }
