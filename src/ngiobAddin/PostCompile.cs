@@ -61,13 +61,13 @@ namespace ngiobAddin
     // Creates the network routing file and the device binary files of each configuration.
     void GenerateBinaries(IIsa5Library isa5Library, string path)
     {
-      var dataTracer = isa5Library.OnlineSessionManager as global::ISaGRAF.ISaGRAF5.DeviceManagement.IIsa5TargetData;
+      var targetData = isa5Library.OnlineSessionManager as global::ISaGRAF.ISaGRAF5.DeviceManagement.IIsa5TargetData;
       try
       {
         foreach (IIsa5Configuration config in isa5Library.Configurations)
         {
-          dataTracer.GenerateNetworkRoutingFile(config, path);
-          dataTracer.GenerateDeviceBinaryFiles(config, path, false);
+          targetData.GenerateNetworkRoutingFile(config, path);
+          targetData.GenerateDeviceBinaryFiles(config, path, false);
         }
       }
       catch (Exception ex)
@@ -79,7 +79,7 @@ namespace ngiobAddin
     // Creates the symbol table file of each resource.
     bool GenerateMappings(IIsa5Library isa5lib, string path)
     {
-      var dataTracer = isa5lib.OnlineSessionManager as global::ISaGRAF.ISaGRAF5.DeviceManagement.IIsa5TargetData;
+      var targetData = isa5lib.OnlineSessionManager as global::ISaGRAF.ISaGRAF5.DeviceManagement.IIsa5TargetData;
 
       try
       {
@@ -89,7 +89,7 @@ namespace ngiobAddin
           {
             VsOutput.PrintToOutputWindow("Post-Compile GenerateMappings for Resource " + resource.FullName, Constants.MsgWndName);
 
-            dataTracer.GenerateSymbolTableFile(resource, path);
+            targetData.GenerateSymbolTableFile(resource, path);
           }
         }
         return true;
